@@ -1,0 +1,70 @@
+using UnityEngine;
+
+public class ZombieAttack : MonoBehaviour
+{
+    public float attackDamage;
+    public float attackTimer;
+
+    private bool _touchingPlayer;
+    private GameObject _playerBeingAttacked;
+    private GunTimer _gunTimer;
+
+    public bool interactingWithWall;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        _gunTimer = gameObject.GetComponent<GunTimer>();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (_touchingPlayer)
+        {
+            // Called every frame while touching; the attack lands when Sinalizar reports the
+            // interval elapsed, then Reiniciar restarts it.
+            _gunTimer.Iniciar(attackTimer);
+
+            if (_gunTimer.Sinalizar())
+            {
+                if (_playerBeingAttacked.gameObject.CompareTag("Player"))
+                {
+                    _playerBeingAttacked.GetComponent<PlayerController>().MinusHP(attackDamage);
+                    _gunTimer.Reiniciar();
+                }
+                else if (_playerBeingAttacked.gameObject.CompareTag("EntryWall"))
+                {
+                    if (_playerBeingAttacked.GetComponent<WallCode>().Health > 0)
+                    {
+                        _playerBeingAttacked.GetComponent<WallCode>().TakeDamage(attackDamage);
+                        _gunTimer.Reiniciar();
+                    }
+                    else
+                        interactingWithWall = true;
+                }
+            }
+        }
+        else _gunTimer.Reiniciar();
+
+        // Runs every frame after the wall breaks so EnterZone can keep checking whether the zombie
+        // has reached the crossing point.
+        if (interactingWithWall)
+            _playerBeingAttacked.GetComponent<WallCode>().EnterZone(gameObject.transform.parent.gameObject);
+    }
+
+    private void OnTriggerEnter(Collider other)
+    {
+        if (other.gameObject.CompareTag("Player") || other.gameObject.CompareTag("EntryWall"))
+        {
+            _touchingPlayer = true;
+            _playerBeingAttacked = other.gameObject;
+        }
+    }
+
+    private void OnTriggerExit(Collider other)
+    {
+        // Any exit clears contact, even for colliders that are neither player nor wall.
+        _touchingPlayer = false;
+    }
+}
