@@ -22,7 +22,8 @@ void Watch()
     Show(wall.gameObject.name, $"health {wall.Health}, planks shown {Scene.PlanksShown(wall)}, zombies at it {wall.zombiesAttacking}");
     Show("player", $"HP {scene.Player.HP}, money {scene.Player.Money}");
     Show("prompt", scene.Player.warningText.text);
-    Show("HUD", $"{scene.Player.ReturnEquipedGun().name} {scene.Hud[1].text} {scene.Hud[0].text} of {scene.Hud[2].text} {scene.Hud[3].text}");
+    Show("gun", scene.Player.ReturnEquipedGun().name);
+    Show("HUD", $"{scene.Hud[1].text} {scene.Hud[0].text} of {scene.Hud[2].text} {scene.Hud[3].text}");
 }
 
 Scene.AfterFrame = Watch;
