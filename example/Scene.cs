@@ -93,7 +93,8 @@ public class Scene
 
     public static int PlanksShown(WallCode wall)
     {
-        return Enumerable.Range(0, 3).Count(i => wall.transform.Find("Planks").GetChild(i).gameObject.activeSelf);
+        Transform planks = wall.transform.Find("Planks");
+        return Enumerable.Range(0, planks.childCount).Count(i => planks.GetChild(i).gameObject.activeSelf);
     }
 
     private static GameObject Place(string name, Transform parent, Vector3 localPosition = default, float radius = 0, bool isTrigger = false)
