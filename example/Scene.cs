@@ -8,7 +8,6 @@ public class Scene
 {
     public const float FrameTime = 0.05f;
     public const int EntryWallLayer = 8;
-    // Called after each frame, to watch the world.
     public static System.Action AfterFrame;
 
     public PlayerController Player;

@@ -97,9 +97,8 @@ public class WallCode : MonoBehaviour
         newPos = new Vector3(originalPos.x, zombie.transform.position.y, originalPos.z);
         zombie.GetComponent<ZombieController>().TransitionToNewPos(newPos);
 
-        // Exact position equality, so the zombie is released to chase the player only once it
-        // lands exactly on the target point.
-        if(zombie.transform.position == newPos)
+        // Within 1 unit, as the agent may stop short of the point or not reach it exactly.
+        if((zombie.transform.position - newPos).magnitude < 1f)
         {
             zombie.transform.GetChild(0).gameObject.GetComponent<ZombieAttack>().interactingWithWall = false;
             zombie.GetComponent<ZombieController>().ReturnMovement();

@@ -7,6 +7,7 @@ public class ZombieAttack : MonoBehaviour
 
     private bool _touchingPlayer;
     private GameObject _playerBeingAttacked;
+    private GameObject _brokenWall;
     private GunTimer _gunTimer;
 
     public bool interactingWithWall;
@@ -41,7 +42,10 @@ public class ZombieAttack : MonoBehaviour
                         _gunTimer.Reiniciar();
                     }
                     else
+                    {
                         interactingWithWall = true;
+                        _brokenWall = _playerBeingAttacked;
+                    }
                 }
             }
         }
@@ -50,7 +54,7 @@ public class ZombieAttack : MonoBehaviour
         // Runs every frame after the wall breaks so EnterZone can keep checking whether the zombie
         // has reached the crossing point.
         if (interactingWithWall)
-            _playerBeingAttacked.GetComponent<WallCode>().EnterZone(gameObject.transform.parent.gameObject);
+            _brokenWall.GetComponent<WallCode>().EnterZone(gameObject.transform.parent.gameObject);
     }
 
     private void OnTriggerEnter(Collider other)

@@ -2,7 +2,6 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Each test loads the example's scene and plays it frame by frame through the scripts.
 public class JobTests
 {
     private readonly Scene _scene = Scene.Load();
@@ -35,11 +34,14 @@ public class JobTests
     [Fact]
     public void ZombieCrossesTheBrokenWallThenChasesThePlayer()
     {
+        _scene.Zombie.GetComponent<UnityEngine.AI.NavMeshAgent>().stoppingDistance = 0.5f;
         Vector3? chaseBeganAt = null;
         Scene.AfterFrame = () => chaseBeganAt ??= _scene.Zombie.following == _scene.Player.gameObject ? _scene.Zombie.transform.position : null;
-        Scene.Run(10);
-        Assert.True(chaseBeganAt == _scene.NearWall.transform.GetChild(5).GetChild(1).position);
-        Assert.True(_scene.Zombie.transform.position == new Vector3(-1.5f, 0, -1.5f));
+        Scene.Run(6.5f);
+        _scene.Player.transform.position = new Vector3(0, 0, 7);
+        Scene.Run(4);
+        Assert.True((chaseBeganAt.Value - _scene.NearWall.transform.GetChild(5).GetChild(1).position).magnitude < 1);
+        Assert.True((_scene.Zombie.transform.position - new Vector3(-1.5f, 0, 5.5f)).magnitude <= 0.5f);
         Assert.Equal(0, _scene.NearWall.zombiesAttacking);
     }
 

@@ -34,8 +34,7 @@ namespace UnityEngine
 
     public struct Color
     {
-        public float r, g, b;
-        public static readonly Color cyan = new Color { g = 1, b = 1 }, red = new Color { r = 1 };
+        public static readonly Color cyan, red;
     }
 
     public static class Mathf
@@ -64,7 +63,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
-        // There is no renderer: nothing is drawn.
         public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
     }
 }

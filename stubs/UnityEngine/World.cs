@@ -108,10 +108,11 @@ namespace UnityEngine
 
 namespace UnityEngine.AI
 {
-    // No navmesh or path finding: each frame the agent walks straight toward its destination and stops on it.
+    // No navmesh or path finding: each frame the agent walks straight toward its destination.
     public class NavMeshAgent : MonoBehaviour
     {
         public float speed = 3.5f;
+        public float stoppingDistance;
         private Vector3? _destination;
 
         public void SetDestination(Vector3 target) => _destination = target;
@@ -120,6 +121,7 @@ namespace UnityEngine.AI
         {
             if (_destination == null) return;
             Vector3 toGo = _destination.Value - transform.position;
+            if (toGo.magnitude <= stoppingDistance) return;
             float step = speed * Time.deltaTime;
             transform.position = toGo.magnitude <= step ? _destination.Value : transform.position + toGo.normalized * step;
         }
