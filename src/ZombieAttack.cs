@@ -5,8 +5,8 @@ public class ZombieAttack : MonoBehaviour
     public float attackDamage;
     public float attackTimer;
 
-    private bool _touchingPlayer;
-    private GameObject _playerBeingAttacked;
+    private bool _touchingTarget;
+    private GameObject _targetBeingAttacked;
     private GameObject _brokenWall;
     private GunTimer _gunTimer;
 
@@ -21,7 +21,7 @@ public class ZombieAttack : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (_touchingPlayer)
+        if (_touchingTarget)
         {
             // Called every frame while touching; the attack lands when Sinalizar reports the
             // interval elapsed, then Reiniciar restarts it.
@@ -29,22 +29,22 @@ public class ZombieAttack : MonoBehaviour
 
             if (_gunTimer.Sinalizar())
             {
-                if (_playerBeingAttacked.gameObject.CompareTag("Player"))
+                if (_targetBeingAttacked.gameObject.CompareTag("Player"))
                 {
-                    _playerBeingAttacked.GetComponent<PlayerController>().MinusHP(attackDamage);
+                    _targetBeingAttacked.GetComponent<PlayerController>().MinusHP(attackDamage);
                     _gunTimer.Reiniciar();
                 }
-                else if (_playerBeingAttacked.gameObject.CompareTag("EntryWall"))
+                else if (_targetBeingAttacked.gameObject.CompareTag("EntryWall"))
                 {
-                    if (_playerBeingAttacked.GetComponent<WallCode>().Health > 0)
+                    if (_targetBeingAttacked.GetComponent<WallCode>().Health > 0)
                     {
-                        _playerBeingAttacked.GetComponent<WallCode>().TakeDamage(attackDamage);
+                        _targetBeingAttacked.GetComponent<WallCode>().TakeDamage(attackDamage);
                         _gunTimer.Reiniciar();
                     }
                     else
                     {
                         interactingWithWall = true;
-                        _brokenWall = _playerBeingAttacked;
+                        _brokenWall = _targetBeingAttacked;
                     }
                 }
             }
@@ -61,14 +61,14 @@ public class ZombieAttack : MonoBehaviour
     {
         if (other.gameObject.CompareTag("Player") || other.gameObject.CompareTag("EntryWall"))
         {
-            _touchingPlayer = true;
-            _playerBeingAttacked = other.gameObject;
+            _touchingTarget = true;
+            _targetBeingAttacked = other.gameObject;
         }
     }
 
     private void OnTriggerExit(Collider other)
     {
         // Any exit clears contact, even for colliders that are neither player nor wall.
-        _touchingPlayer = false;
+        _touchingTarget = false;
     }
 }
