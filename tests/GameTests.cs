@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class JobTests
+public class GameTests
 {
     private readonly Scene _scene = Scene.Load();
 
